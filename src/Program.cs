@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Specialized;
+using System.Configuration.Install;
 using log4net;
 using System.ServiceProcess;
 using System.IO;
@@ -17,20 +19,23 @@ namespace NoahDownLoader
             private StringDictionary Parameters;
     
             /// <summary>
-            /// Nothing from Args is stored, so the indexer always returns null and Count is always
-            /// 0.
+            /// Keeps each argument as it is given, under itself as the key.
             /// </summary>
             public Arguments(string[] Args)
             {
-
+                this.Parameters = new StringDictionary();
+                foreach (string Arg in Args)
+                {
+                    this.Parameters[Arg] = Arg;
+                }
             }
 
             public string this[string Param]
             {
-                get { return (null); }
+                get { return (this.Parameters[Param]); }
             }
 
-            public int Count { get { return 0; } }
+            public int Count { get { return this.Parameters.Count; } }
         }
         /// <summary>
         /// Configuration manager class
@@ -42,15 +47,33 @@ namespace NoahDownLoader
             private static readonly string _exePath = Assembly.GetExecutingAssembly().Location;
 
             /// <summary>
-            /// Reports success without doing any work.
+            /// Runs the installers of this executable; false when they fail.
             /// </summary>
             public static bool InstallMe()
             {
+                try
+                {
+                    ManagedInstallerClass.InstallHelper(new string[] { _exePath });
+                }
+                catch (Exception ex)
+                {
+                    l.log.ErrorFormat("{0}", ex);
+                    return (false);
+                }
                 return (true);
             }
 
             public static bool UninstallMe()
             {
+                try
+                {
+                    ManagedInstallerClass.InstallHelper(new string[] { "/u", _exePath });
+                }
+                catch (Exception ex)
+                {
+                    l.log.ErrorFormat("{0}", ex);
+                    return (false);
+                }
                 return (true);
             }
         }

@@ -45,6 +45,7 @@ namespace NoahDownLoader
             // Both handlers are hooked. The service-level one is empty, and the real configuration
             // happens in the installer-level handler.
             this.serviceInstaller.AfterInstall += new InstallEventHandler(this.serviceInstaller1_AfterInstall);
+            this.serviceInstaller.Committed += new InstallEventHandler(this.serviceInstaller1_Committed);
             this.serviceInstaller.ServicesDependedOn = new string[] { "Tcpip" };
 
             // Add Installers to Collection

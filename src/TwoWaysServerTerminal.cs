@@ -1,11 +1,13 @@
 using log4net;
 using log4net.Util;
 using System;
+using System.Collections;
 using System.Configuration.Install;
 using System.Management;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.ServiceProcess;
@@ -30,14 +32,23 @@ namespace NoahDownLoader
         /// <param name="remoteObjectUri">The uri for the remote object/typeName.  E.g., http://localhost:3000/ListenerProcess/RegisterHost.soap</param>
         public static void StartListening(int port, string tcpChannelName, MarshalByRefObject remoteObject, string remoteObjectUri)
         {
+            ChannelServices.RegisterChannel(CreateTcpChannel(port, tcpChannelName), false);
+            RemotingServices.Marshal(remoteObject, remoteObjectUri);
         }
 
         /// <summary>
-        /// Always returns null in this form, so callers must handle a missing channel.
+        /// Makes a two-way TCP channel; the server side deserializes all types (TypeFilterLevel.Full).
         /// </summary>
         private static TcpChannel CreateTcpChannel(int port, string tcpChannelName)
          {
-            return null;
+            BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
+            serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+
+            Hashtable properties = new Hashtable();
+            properties["name"] = tcpChannelName;
+            properties["port"] = port;
+
+            return (new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), serverProvider));
         }
         #endregion
     }

@@ -61,6 +61,7 @@ namespace NoahDownLoader.ServiceReference2
             set
             {
                 this.BuildNumberField = value;
+                this.RaisePropertyChanged("BuildNumber");
             }
         }
 
@@ -74,6 +75,7 @@ namespace NoahDownLoader.ServiceReference2
             set
             {
                 this.ComponentsField = value;
+                this.RaisePropertyChanged("Components");
             }
         }
 
@@ -87,6 +89,7 @@ namespace NoahDownLoader.ServiceReference2
             set
             {
                 this.FileNameField = value;
+                this.RaisePropertyChanged("FileName");
             }
         }
 
@@ -100,6 +103,7 @@ namespace NoahDownLoader.ServiceReference2
             set
             {
                 this.ProductNameField = value;
+                this.RaisePropertyChanged("ProductName");
             }
         }
 
@@ -113,6 +117,7 @@ namespace NoahDownLoader.ServiceReference2
             set
             {
                 this.RemoteUrlField = value;
+                this.RaisePropertyChanged("RemoteUrl");
             }
         }
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
