@@ -279,11 +279,12 @@ namespace NoahDownLoader
                 byte[] sidBytes = new byte[sidOperand.BinaryLength];
                 sidOperand.GetBinaryForm(sidBytes, 0);
                 int type;
+                bool found;
                 IntPtr pSid = Marshal.AllocHGlobal(sidBytes.Length);
                 try
                 {
                     Marshal.Copy(sidBytes, 0, pSid, sidBytes.Length);
-                    LookupAccountSid(null, pSid, name, ref nameLength,
+                    found = LookupAccountSid(null, pSid, name, ref nameLength,
                                       domainName, ref domainNameLength, out type);
                 }
                 finally
@@ -291,8 +292,8 @@ namespace NoahDownLoader
                     Marshal.FreeHGlobal(pSid);
                 }
 
-                // validate account
-                if (nameLength == 0)
+                // validate account: the lookup fails for a SID with no account or a name longer than the buffer
+                if (!found || nameLength == 0)
                     throw new ApplicationException(ExceptionMessages.ACCOUNT_LOOKUP_FAILURE);
 
                 // when valid, return the account name

@@ -80,7 +80,6 @@ int LookupAccountSid(const char *system_name, const unsigned char *sid, char *na
         return i;
     }
 
-    *name_size = 0;
-    *domain_size = 0;
+    /* A SID that maps to no account fails and leaves both lengths as they were. */
     return 0;
 }
