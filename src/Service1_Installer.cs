@@ -69,7 +69,7 @@ namespace NoahDownLoader
         {
             int SCM_Handle = 0;
 
-            bool operationRestult = false;
+            bool operationResult = false;
 
             modAPI.SERVICE_DESCRIPTION SERVICE_DESCRIPTION;
 
@@ -77,7 +77,7 @@ namespace NoahDownLoader
             modAPI.SC_ACTION[] SC_ACTIONS = new modAPI.SC_ACTION[3];
             IntPtr SC_ACTION = new IntPtr();
 
-            int x = 0, y = 0;
+            int serviceHandle = 0, databaseLock = 0;
 
             try
             {
@@ -92,38 +92,38 @@ namespace NoahDownLoader
 
                // Holding the database lock keeps other configuration changes from interleaving
                // with the three changes below. The lock is released in the finally block.
-               y = modAPI.LockServiceDatabase(SCM_Handle);
-                if (y < 1)  // Saved handle = 0, No permission to lock service control database
+               databaseLock = modAPI.LockServiceDatabase(SCM_Handle);
+                if (databaseLock < 1)  // Saved handle = 0, No permission to lock service control database
                 {
-                    l.log.ErrorFormat("{0}", y);
+                    l.log.ErrorFormat("{0}", databaseLock);
                     throw new Exception("Something is wrong in LockService.");
                 };
 
                 // The name must match the ServiceName set in the constructor, or the open fails
                 // and the install aborts.
-                x = modAPI.OpenServiceA(SCM_Handle, "Noah DownLoader Service", modAPI.ACCESS_TYPE.SERVICE_ALL_ACCESS);  // Get the service handle
-                if (x < 1)  // Saved handle = 0, No permission to modify service control database
+                serviceHandle = modAPI.OpenServiceA(SCM_Handle, "Noah DownLoader Service", modAPI.ACCESS_TYPE.SERVICE_ALL_ACCESS);  // Get the service handle
+                if (serviceHandle < 1)  // Saved handle = 0, No permission to modify service control database
                 {
-                    l.log.ErrorFormat("{0}",x);
+                    l.log.ErrorFormat("{0}",serviceHandle);
                     throw new Exception("Something is wrong in LockService.");
                 };
 
                 // The -1 values leave start type and error control unchanged, and the nulls keep
                 // path, group, dependencies and account. Only the service type is altered, adding
                 // the interactive flag.
-                operationRestult = modAPI.ChangeServiceConfigA(x, (modAPI.ServiceType)(modAPI.ServiceType.SERVICE_WIN32_OWN_PROCESS | modAPI.ServiceType.SERVICE_INTERACTIVE_PROCESS), -1, -1, null, null, 0, null, null, null, null);
-                 if (!operationRestult)  // Saved handle = 0, No permission to modify service control database
+                operationResult = modAPI.ChangeServiceConfigA(serviceHandle, (modAPI.ServiceType)(modAPI.ServiceType.SERVICE_WIN32_OWN_PROCESS | modAPI.ServiceType.SERVICE_INTERACTIVE_PROCESS), -1, -1, null, null, 0, null, null, null, null);
+                 if (!operationResult)  // Saved handle = 0, No permission to modify service control database
                 {
-                    l.log.ErrorFormat("{0}", operationRestult);
+                    l.log.ErrorFormat("{0}", operationResult);
                     throw new Exception("Something is wrong in LockService.");
                 };
 
 
                 SERVICE_DESCRIPTION.lpDescription = "DownLoad Server From Noah Central Server";
-                operationRestult = modAPI.ChangeServiceConfig2A(x, modAPI.InfoLevel.SERVICE_CONFIG_DESCRIPTION, ref SERVICE_DESCRIPTION );
-                if (!operationRestult) 
+                operationResult = modAPI.ChangeServiceConfig2A(serviceHandle, modAPI.InfoLevel.SERVICE_CONFIG_DESCRIPTION, ref SERVICE_DESCRIPTION );
+                if (!operationResult) 
                 {
-                    l.log.ErrorFormat("{0}", operationRestult);
+                    l.log.ErrorFormat("{0}", operationResult);
                     throw new Exception("Something is wrong in LockService.");
                 };
 
@@ -158,10 +158,10 @@ namespace NoahDownLoader
                 // The structure field holds the buffer address as an int.
                 SERVICE_FAILURE_ACTIONS.lpsaActions = SC_ACTION.ToInt32();
 
-                operationRestult = modAPI.ChangeServiceConfig2A(x, modAPI.InfoLevel.SERVICE_CONFIG_FAILURE_ACTIONS , ref SERVICE_FAILURE_ACTIONS );
-                if (!operationRestult)  // Saved handle = 0, No permission to modify action logic
+                operationResult = modAPI.ChangeServiceConfig2A(serviceHandle, modAPI.InfoLevel.SERVICE_CONFIG_FAILURE_ACTIONS , ref SERVICE_FAILURE_ACTIONS );
+                if (!operationResult)  // Saved handle = 0, No permission to modify action logic
                 {
-                    l.log.ErrorFormat("{0}",operationRestult);
+                    l.log.ErrorFormat("{0}",operationResult);
                     throw new Exception("Something is wrong in LockService.");
                 };
                  
@@ -181,11 +181,11 @@ namespace NoahDownLoader
 
                 // Teardown goes in reverse order of acquisition: service handle, then the database
                 // lock, then the manager handle the other two came from.
-                if (x > 0)
-                    modAPI.CloseServiceHandle(x);
+                if (serviceHandle > 0)
+                    modAPI.CloseServiceHandle(serviceHandle);
 
-                if(y > 0)
-                    modAPI.UnlockServiceDatabase(y);  // /Unlock service control database
+                if(databaseLock > 0)
+                    modAPI.UnlockServiceDatabase(databaseLock);  // /Unlock service control database
 
                 if (SCM_Handle != 0)
                     modAPI.CloseServiceHandle(SCM_Handle);
