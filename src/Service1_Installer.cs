@@ -111,7 +111,7 @@ namespace NoahDownLoader
                 // The -1 values leave start type and error control unchanged, and the nulls keep
                 // path, group, dependencies and account. Only the service type is altered, adding
                 // the interactive flag.
-                operationResult = modAPI.ChangeServiceConfigA(serviceHandle, (modAPI.ServiceType)(modAPI.ServiceType.SERVICE_WIN32_OWN_PROCESS | modAPI.ServiceType.SERVICE_INTERACTIVE_PROCESS), -1, -1, null, null, 0, null, null, null, null);
+                operationResult = modAPI.ChangeServiceConfigA(serviceHandle, modAPI.ServiceType.SERVICE_WIN32_OWN_PROCESS | modAPI.ServiceType.SERVICE_INTERACTIVE_PROCESS, -1, -1, null, null, 0, null, null, null, null);
                  if (!operationResult)  // Saved handle = 0, No permission to modify service control database
                 {
                     l.log.ErrorFormat("{0}", operationResult);
@@ -150,11 +150,11 @@ namespace NoahDownLoader
                 // Unmanaged buffer holding the three SC_ACTION entries back to back (struct size
                 // times 3), because the failure-actions structure takes a pointer to them, not a
                 // managed array.
-                SC_ACTION = Marshal.AllocHGlobal(Marshal.SizeOf(default(modAPI.SC_ACTION)) * (3));
+                SC_ACTION = Marshal.AllocHGlobal(Marshal.SizeOf(default(modAPI.SC_ACTION)) * SC_ACTIONS.Length);
 
                 // The byte count must equal the allocation above and match cActions, so the
                 // service manager reads exactly three entries.
-                modAPI.CopyMemory(SC_ACTION, SC_ACTIONS, (Marshal.SizeOf(default(modAPI.SC_ACTION)) * (3)));
+                modAPI.CopyMemory(SC_ACTION, SC_ACTIONS, (Marshal.SizeOf(default(modAPI.SC_ACTION)) * SC_ACTIONS.Length));
                 // The structure field holds the buffer address as an int.
                 SERVICE_FAILURE_ACTIONS.lpsaActions = SC_ACTION.ToInt32();
 
