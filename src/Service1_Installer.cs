@@ -309,8 +309,7 @@ namespace NoahDownLoader
         {
             // S-1-1-0 is the well-known Everyone SID, and the returned name follows the system's
             // language.
-            string lReturn =  GetSIDName("S-1-1-0");
-            return lReturn;  // We know this group SID, in Windows World it is Everyone or World
+            return (GetSIDName("S-1-1-0"));  // We know this group SID, in Windows World it is Everyone or World
         }
     }
 }
