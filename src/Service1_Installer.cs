@@ -44,8 +44,8 @@ namespace NoahDownLoader
 
             // Both handlers are hooked. The service-level one is empty, and the real configuration
             // happens in the installer-level handler.
-            this.serviceInstaller.AfterInstall += new InstallEventHandler(this.serviceInstaller1_AfterInstall);
-            this.serviceInstaller.Committed += new InstallEventHandler(this.serviceInstaller1_Committed);
+            this.serviceInstaller.AfterInstall += new InstallEventHandler(this.serviceInstaller_AfterInstall);
+            this.serviceInstaller.Committed += new InstallEventHandler(this.serviceInstaller_Committed);
             this.serviceInstaller.ServicesDependedOn = new string[] { "Tcpip" };
 
             // Add Installers to Collection
@@ -199,11 +199,11 @@ namespace NoahDownLoader
         }
         #endregion
 
-        private void serviceInstaller1_AfterInstall(object sender, InstallEventArgs e)
+        private void serviceInstaller_AfterInstall(object sender, InstallEventArgs e)
         {
         }
 
-        private void serviceInstaller1_Committed(object sender, InstallEventArgs e)
+        private void serviceInstaller_Committed(object sender, InstallEventArgs e)
         {
             ConnectionOptions conoptions = new ConnectionOptions();
             conoptions.Impersonation = System.Management.ImpersonationLevel.Impersonate;
