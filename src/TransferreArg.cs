@@ -10,13 +10,13 @@ namespace NoahDownLoader
     {
         // Fields
         private TransEventTypes TransEvent;
-        private string errorType;
+        private string error;
         private object _Job;
 
         public TransferreArg(TransEventTypes transEventTypes, string error, object job)
         {
             this.TransEvent = transEventTypes;
-            this.errorType = error;
+            this.error = error;
             this._Job = job;
         }
 
@@ -28,8 +28,8 @@ namespace NoahDownLoader
 
         public string Error
         {
-            get { return this.errorType; }
-            set { this.errorType = value; }
+            get { return this.error; }
+            set { this.error = value; }
         }
 
         public object jobObject
